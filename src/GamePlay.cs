@@ -158,8 +158,10 @@ public class GamePlay : MonoBehaviour {
     public void Failed_Panel()
     {
         print("LevelFailed");
-        // Needs CarSelected of at least 1.
-        CarsToEnable[(MainMenu.CarSelected - 1)].SetActive(false);
+        if (MainMenu.CarSelected != 0)
+        {
+            CarsToEnable[MainMenu.boolcar1 ? 0 : (MainMenu.CarSelected - 1)].SetActive(false);
+        }
         Time.timeScale = 0;
         Level_Failed.SetActive(true);
         AudioListener.pause = true;
@@ -173,7 +175,10 @@ public class GamePlay : MonoBehaviour {
     public void Complete_Panel()
     {
         Time.timeScale = 0;
-        CarsToEnable[(MainMenu.CarSelected - 1)].SetActive(false);
+        if (MainMenu.CarSelected != 0)
+        {
+            CarsToEnable[MainMenu.boolcar1 ? 0 : (MainMenu.CarSelected - 1)].SetActive(false);
+        }
         Level_Complete.SetActive(true);
         AudioListener.pause = true;
         // Keeps the highest completed level; a replay of an earlier level never lowers it.

@@ -67,7 +67,7 @@ public class GamePlayTests {
         Assert.True(game.Level_Failed.activeSelf);
         Assert.False(game.CarsToEnable[0].activeSelf);
         Assert.Equal(0, Time.timeScale);
-        game = Load(1);
+        game = Load(1, 0);
         game.Ok();
         game.slider1.value = 0;
         Run(0.9f);
