@@ -72,7 +72,7 @@ public class GamePlay : MonoBehaviour {
             timestop = false;
             Instructions_Text[2].SetActive(true);
             timer = 30;
-            GameObject.FindGameObjectWithTag("Civ-1").gameObject.GetComponent<SkinnedMeshRenderer>().enabled = true;
+            GameObject.FindGameObjectWithTag("Civ-1").GetComponent<SkinnedMeshRenderer>().enabled = true;
         }
         else if (MainMenu.Level == 3)
         {
@@ -120,7 +120,7 @@ public class GamePlay : MonoBehaviour {
             timestop = false;
             Instructions_Text[8].SetActive(true);
             timer = 25;
-            GameObject.FindGameObjectWithTag("Civ-7").gameObject.GetComponent<MeshRenderer>().enabled = true;
+            GameObject.FindGameObjectWithTag("Civ-7").GetComponent<MeshRenderer>().enabled = true;
 
         }
         else if (MainMenu.Level == 9)

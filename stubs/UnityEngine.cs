@@ -46,7 +46,6 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
             Engine.objects.Add(this);
         }
-        public GameObject gameObject { get { return this; } }
         internal IEnumerable<MonoBehaviour> behaviours { get { return components.OfType<MonoBehaviour>().ToList(); } }
         public T AddComponent<T>() where T : Component, new()
         {
