@@ -30,7 +30,7 @@ public class GamePlay : MonoBehaviour {
                 CarsToEnable[0].SetActive(true);
             }
             else {
-                CarsToEnable[(MainMenu.CarSelected - 1)].SetActive(true);
+                CarsToEnable[MainMenu.CarSelected - 1].SetActive(true);
             }
         }
     }
